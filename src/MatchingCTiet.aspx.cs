@@ -7,8 +7,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using OTN.Library.Common;
-using OTN.Bean;
+using DRAVATRO.Library.Common;
+using DRAVATRO.Bean;
 using DevExpress.Web.ASPxGridView;
 using DevExpress.Web.ASPxEditors;
 using DevExpress.Web.ASPxEditors;
@@ -16,7 +16,7 @@ using DevExpress.Web.ASPxEditors;
 
 public partial class MatchingCTiet : BasePage
 {
-    OTN.Library.Common.Utils ut = new OTN.Library.Common.Utils();
+    DRAVATRO.Library.Common.Utils ut = new DRAVATRO.Library.Common.Utils();
     string DirFileUpload = System.Configuration.ConfigurationSettings.AppSettings["DirFileUpload"].ToString();
     protected override void PageLoad(object sender, EventArgs e)
     {
@@ -51,14 +51,14 @@ public partial class MatchingCTiet : BasePage
         String sql = "SELECT     ID, { fn REPEAT('*', LEN(Ma) - 1) } + CAST(Ten AS nvarchar(400)) AS Expr1 FROM  tblLoaiCauHoi_Cache ORDER BY Ma";
         ut.LoadComboBox(cboLoaiCauHoi, sql, false);
 
-        sql = string.Format("SELECT Id,Ten FROM tblCauHoi WHERE IdCauHoiCha={0}", OTN.Library.Common.clsThuocCauHoi.BAI_DOC);
-        ut.LoadComboBox(cboThuocCauHoi, sql, OTN.Library.Common.clsThuocCauHoi.BAI_DOC, "Bài đọc", false);
-        cboThuocCauHoi.Items.Add(new ListEditItem("Độc lập", OTN.Library.Common.clsThuocCauHoi.DOC_LAP.ToString()));
+        sql = string.Format("SELECT Id,Ten FROM tblCauHoi WHERE IdCauHoiCha={0}", DRAVATRO.Library.Common.clsThuocCauHoi.BAI_DOC);
+        ut.LoadComboBox(cboThuocCauHoi, sql, DRAVATRO.Library.Common.clsThuocCauHoi.BAI_DOC, "Bài đọc", false);
+        cboThuocCauHoi.Items.Add(new ListEditItem("Độc lập", DRAVATRO.Library.Common.clsThuocCauHoi.DOC_LAP.ToString()));
 
         try
         {
             int Id = System.Convert.ToInt32(Request.QueryString["Id"]);
-            OTN.Bean.CauHoiBean tBean = OTN.Model.CauHoiModel.Instance.LoadCauHoi(Id);
+            DRAVATRO.Bean.CauHoiBean tBean = DRAVATRO.Model.CauHoiModel.Instance.LoadCauHoi(Id);
             hdId.Value = tBean.Id.ToString();
 
             ut.SetValueForComboBox(cboLoaiCauHoi, tBean.IdLoaiCauHoi);
@@ -72,7 +72,7 @@ public partial class MatchingCTiet : BasePage
             DataTable ds1 = ut.getDataTable(sql);
             if (ds1.Rows.Count > 0)
             {
-                OTN.Bean.TraLoiBean tTraLoi = OTN.Model.TraLoiModel.Instance.LoadTraLoi(ut.getInt(ds1.Rows[0][0]));
+                DRAVATRO.Bean.TraLoiBean tTraLoi = DRAVATRO.Model.TraLoiModel.Instance.LoadTraLoi(ut.getInt(ds1.Rows[0][0]));
                 hdIdTraLoi.Value = tTraLoi.Id.ToString();
                 txtDiem.Text = tTraLoi.Diem.ToString();
                 LoadNoiDungTraLoiFromDB(ut.fView(tTraLoi.NoiDungTraLoi));
@@ -164,34 +164,34 @@ public partial class MatchingCTiet : BasePage
 
     protected void btnCapNhat_Click(object sender, EventArgs e)
     {
-        OTN.Bean.CauHoiBean tCauHoi = new OTN.Bean.CauHoiBean();
-        if (OTN.Library.Common.clsUtils.IntValue(this.hdId.Value) != 0)
+        DRAVATRO.Bean.CauHoiBean tCauHoi = new DRAVATRO.Bean.CauHoiBean();
+        if (DRAVATRO.Library.Common.clsUtils.IntValue(this.hdId.Value) != 0)
         {
-            tCauHoi = OTN.Model.CauHoiModel.Instance.LoadCauHoi(OTN.Library.Common.clsUtils.IntValue(this.hdId.Value));
+            tCauHoi = DRAVATRO.Model.CauHoiModel.Instance.LoadCauHoi(DRAVATRO.Library.Common.clsUtils.IntValue(this.hdId.Value));
         }
         tCauHoi.IdLoaiCauHoi = ut.getInt(ut.getValueComboBox(cboLoaiCauHoi));
         tCauHoi.IdCauHoiCha = ut.getInt(ut.getValueComboBox(cboThuocCauHoi));
         tCauHoi.Ten = ut.fStore(txtTen.Text);
         tCauHoi.NoiDungCauHoi = ut.fStore(htmlNoiDungCauHoi.Html);
-        tCauHoi.IdCachHoi = OTN.Library.Common.clsCachHoi.MATCHING;
+        tCauHoi.IdCachHoi = DRAVATRO.Library.Common.clsCachHoi.MATCHING;
         tCauHoi.GhiChu = ut.fStore(txtGhiChu.Text);
 
         bool kt = (tCauHoi.Id != 0);
 
         if (tCauHoi.Id != 0)
         {
-            OTN.Model.CauHoiModel.Instance.UpdateCauHoi(tCauHoi);
+            DRAVATRO.Model.CauHoiModel.Instance.UpdateCauHoi(tCauHoi);
         }
         else
         {
-            tCauHoi.Id = OTN.Model.CauHoiModel.Instance.InsertCauHoi(tCauHoi);
+            tCauHoi.Id = DRAVATRO.Model.CauHoiModel.Instance.InsertCauHoi(tCauHoi);
         }
 
-        OTN.Bean.TraLoiBean tTraLoi = new OTN.Bean.TraLoiBean();
+        DRAVATRO.Bean.TraLoiBean tTraLoi = new DRAVATRO.Bean.TraLoiBean();
         tTraLoi.Id = 0;
-        if (OTN.Library.Common.clsUtils.IntValue(this.hdIdTraLoi.Value) != 0)
+        if (DRAVATRO.Library.Common.clsUtils.IntValue(this.hdIdTraLoi.Value) != 0)
         {
-            tTraLoi = OTN.Model.TraLoiModel.Instance.LoadTraLoi(OTN.Library.Common.clsUtils.IntValue(this.hdIdTraLoi.Value));
+            tTraLoi = DRAVATRO.Model.TraLoiModel.Instance.LoadTraLoi(DRAVATRO.Library.Common.clsUtils.IntValue(this.hdIdTraLoi.Value));
         }
 
         tTraLoi.IdCauHoi = tCauHoi.Id;
@@ -200,11 +200,11 @@ public partial class MatchingCTiet : BasePage
 
         if (tTraLoi.Id != 0)
         {
-            OTN.Model.TraLoiModel.Instance.UpdateTraLoi(tTraLoi);
+            DRAVATRO.Model.TraLoiModel.Instance.UpdateTraLoi(tTraLoi);
         }
         else
         {
-            hdIdTraLoi.Value = OTN.Model.TraLoiModel.Instance.InsertTraLoi(tTraLoi).ToString();
+            hdIdTraLoi.Value = DRAVATRO.Model.TraLoiModel.Instance.InsertTraLoi(tTraLoi).ToString();
         }
 
         if (kt)

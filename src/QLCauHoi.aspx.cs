@@ -13,7 +13,7 @@ using DevExpress.Web.ASPxEditors;
 
 public partial class QLCauHoi : BasePage
 {
-    OTN.Library.Common.Utils ut = new OTN.Library.Common.Utils();
+    DRAVATRO.Library.Common.Utils ut = new DRAVATRO.Library.Common.Utils();
     String CookieName = "QLCauHoi";
     protected override void PageLoad(object sender, EventArgs e)
     {
@@ -27,7 +27,7 @@ public partial class QLCauHoi : BasePage
             int idLoai = ut.getInt(hdIdLoaiCauHoi.Value);
             if (idLoai > 0)
             {
-                OTN.Bean.LoaiCauHoiBean tBean = OTN.Model.LoaiCauHoiModel.Instance.LoadLoaiCauHoi(idLoai);
+                DRAVATRO.Bean.LoaiCauHoiBean tBean = DRAVATRO.Model.LoaiCauHoiModel.Instance.LoadLoaiCauHoi(idLoai);
                 ut.SetValueForTreeList(treeLoai, tBean.Ma);
             }
             treeLoai_FocusedNodeChanged(sender, e);
@@ -81,7 +81,7 @@ public partial class QLCauHoi : BasePage
     protected void btnThoat_Click(object sender, EventArgs e)
     {
         sDeleteCookies();
-        Response.Redirect(OTN.Library.Common.Utils.HomeURL);
+        Response.Redirect(DRAVATRO.Library.Common.Utils.HomeURL);
     }
     protected void btnThem_Click(object sender, EventArgs e)
     {
@@ -92,27 +92,27 @@ public partial class QLCauHoi : BasePage
 
         if (chkTracNghiem.Checked)
         {
-            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", OTN.Library.Common.clsCachHoi.MULTI_CHOICE);
+            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", DRAVATRO.Library.Common.clsCachHoi.MULTI_CHOICE);
         }
         if (chkDienKhuyet.Checked)
         {
-            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", OTN.Library.Common.clsCachHoi.FILL_BLANK);
+            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", DRAVATRO.Library.Common.clsCachHoi.FILL_BLANK);
         }
         if (chkGhepDoi.Checked)
         {
-            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", OTN.Library.Common.clsCachHoi.MATCHING);
+            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", DRAVATRO.Library.Common.clsCachHoi.MATCHING);
         }
         if (chkShortAnswer.Checked)
         {
-            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", OTN.Library.Common.clsCachHoi.SHORT_ANSWER);
+            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", DRAVATRO.Library.Common.clsCachHoi.SHORT_ANSWER);
         }
         if (chkWritting.Checked)
         {
-            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", OTN.Library.Common.clsCachHoi.WRITTING);
+            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", DRAVATRO.Library.Common.clsCachHoi.WRITTING);
         }
         if (chkSorting.Checked)
         {
-            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", OTN.Library.Common.clsCachHoi.SORTING);
+            sql += string.Format(" or tblCauHoi.IDCachHoi={0}", DRAVATRO.Library.Common.clsCachHoi.SORTING);
         }
 
         String Gia_Tri = ut.GetValueTreeList(treeLoai);
@@ -158,29 +158,29 @@ public partial class QLCauHoi : BasePage
             if (this.gvListData.FocusedRowIndex < 0) return;
             int Id = (int)this.gvListData.GetRowValues(this.gvListData.FocusedRowIndex, "ID");
 
-            OTN.Bean.CauHoiBean tBean = OTN.Model.CauHoiModel.Instance.LoadCauHoi(Id);
+            DRAVATRO.Bean.CauHoiBean tBean = DRAVATRO.Model.CauHoiModel.Instance.LoadCauHoi(Id);
             string urlMoi = "~/QLCauHoi/";
-            if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.MULTI_CHOICE)
+            if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.MULTI_CHOICE)
             {
                 urlMoi += "MultiChoiceCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.FILL_BLANK)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.FILL_BLANK)
             {
                 urlMoi += "Fill_In_BlankCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.MATCHING)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.MATCHING)
             {
                 urlMoi += "MatchingCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.SHORT_ANSWER)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.SHORT_ANSWER)
             {
                 urlMoi += "ShortAnswerCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.WRITTING)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.WRITTING)
             {
                 urlMoi += "WrittingCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.SORTING)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.SORTING)
             {
                 urlMoi += "SortingCTiet";
             }
@@ -204,29 +204,29 @@ public partial class QLCauHoi : BasePage
             if (this.gvListData.FocusedRowIndex < 0) return;
             int Id = (int)this.gvListData.GetRowValues(this.gvListData.FocusedRowIndex, "ID");
 
-            OTN.Bean.CauHoiBean tBean = OTN.Model.CauHoiModel.Instance.LoadCauHoi(Id);
+            DRAVATRO.Bean.CauHoiBean tBean = DRAVATRO.Model.CauHoiModel.Instance.LoadCauHoi(Id);
             string urlMoi = "~/QLCauHoi/";
-            if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.MULTI_CHOICE)
+            if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.MULTI_CHOICE)
             {
                 urlMoi += "MultiChoiceCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.FILL_BLANK)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.FILL_BLANK)
             {
                 urlMoi += "Fill_In_BlankCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.MATCHING)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.MATCHING)
             {
                 urlMoi += "MatchingCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.SHORT_ANSWER)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.SHORT_ANSWER)
             {
                 urlMoi += "ShortAnswerCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.WRITTING)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.WRITTING)
             {
                 urlMoi += "WrittingCTiet";
             }
-            else if (tBean.IdCachHoi == OTN.Library.Common.clsCachHoi.SORTING)
+            else if (tBean.IdCachHoi == DRAVATRO.Library.Common.clsCachHoi.SORTING)
             {
                 urlMoi += "SortingCTiet";
             }
@@ -271,7 +271,7 @@ public partial class QLCauHoi : BasePage
                 string sql = "DELETE FROM tblTraLoi WHERE IdCauHoi=" + Id.ToString();
                 ut.ExecuteSQL(sql);
 
-                OTN.Model.CauHoiModel.Instance.DeleteCauHoi((int)Id);
+                DRAVATRO.Model.CauHoiModel.Instance.DeleteCauHoi((int)Id);
             }
         }
         catch

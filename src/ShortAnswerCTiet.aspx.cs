@@ -10,9 +10,9 @@ using System.Web.UI.HtmlControls;
 using System.IO;
 using DevExpress.Web.ASPxEditors;
 using DevExpress.Web.ASPxHtmlEditor;
-using OTN.Model;
-using OTN.Bean;
-using OTN.Library.Common;
+using DRAVATRO.Model;
+using DRAVATRO.Bean;
+using DRAVATRO.Library.Common;
 using Microsoft.Office.Interop.Word;
 
 public partial class ShortAnswerCTiet : BasePage

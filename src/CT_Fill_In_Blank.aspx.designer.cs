@@ -1,0 +1,14 @@
+public partial class Fill_In_BlankCTiet
+{
+    protected global::System.Web.UI.WebControls.FileUpload UploadFile;
+    protected global::DevExpress.Web.ASPxEditors.ASPxButton btnCapNhat;
+    protected global::DevExpress.Web.ASPxEditors.ASPxComboBox cboLoaiCauHoi;
+    protected global::DevExpress.Web.ASPxEditors.ASPxComboBox cboThuocCauHoi;
+    protected global::System.Web.UI.WebControls.HiddenField hdId;
+    protected global::System.Web.UI.WebControls.HiddenField hdIdTraLoi;
+    protected global::System.Web.UI.WebControls.HiddenField hdResponse;
+    protected global::DevExpress.Web.ASPxHtmlEditor.ASPxHtmlEditor htmlNoiDungCauHoi;
+    protected global::DevExpress.Web.ASPxEditors.ASPxTextBox txtDiem;
+    protected global::DevExpress.Web.ASPxEditors.ASPxMemo txtGhiChu;
+    protected global::DevExpress.Web.ASPxEditors.ASPxTextBox txtTen;
+}
