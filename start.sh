@@ -13,7 +13,7 @@ RUN=${RUN:-/tmp/qlcauhoi-$PORT}
 mkdir -p "$RUN"
 
 if [ "${1:-}" = stop ]; then
-    for pid in "$RUN"/*.pid; do [ -f "$pid" ] && kill "$(cat "$pid")" 2>/dev/null; rm -f "$pid"; done
+    for pid in "$RUN"/*.pid; do [ -f "$pid" ] && { kill "$(cat "$pid")" 2>/dev/null || true; rm -f "$pid"; }; done
     exit 0
 fi
 
@@ -43,5 +43,6 @@ EOF
 MONO_IOMAP=all nohup fastcgi-mono-server4 "/applications=/:$SITE/" "/socket=tcp:127.0.0.1:$FCGI_PORT" \
     > "$RUN/fastcgi.log" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
+for _ in $(seq 60); do (echo > "/dev/tcp/127.0.0.1/$FCGI_PORT") 2>/dev/null && break; sleep 1; done
 nginx -c "$RUN/nginx.conf"
 echo "http://127.0.0.1:$PORT/"

@@ -28,7 +28,12 @@ public sealed class Site : IDisposable
         connectionString = Regex.Match(File.ReadAllText(config), "connectionString=\"([^\"]*)\"").Groups[1].Value;
         Bash("pg_ctlcluster 15 main start 2>/dev/null; su postgres -c \"psql -qc 'DROP DATABASE IF EXISTS qlcauhoi_test'\"");
         Bash(Env + "bash start.sh");
-        new Browser().Get("QLCauHoi/UpdateTblLoaiCauHoi_Cache.aspx");
+        for (int i = 0; ; i++)
+        {
+            try { new Browser().Get("Default.aspx"); break; }
+            catch (Exception) when (i < 60) { System.Threading.Thread.Sleep(1000); }
+            catch (Exception) { Dispose(); throw; }
+        }
     }
 
     private static string Env { get { return "SITE=" + Dir + " PORT=8181 FCGI_PORT=9191 RUN=/tmp/qlcauhoi-test-run "; } }
