@@ -535,9 +535,11 @@ public class WrittingCTiet : BasePage, System.Web.SessionState.IRequiresSessionS
         this.ut.SetValueForComboBox(this.cboLoaiCauHoi, this.ut.getInt(this.Request.QueryString["IdLoaiCauHoi"]));
         global::DevExpress.Web.ASPxHtmlEditor.ASPxHtmlEditor[] htmlNoiDungYs = this.GetHtmlNoiDungYs();
         global::DevExpress.Web.ASPxEditors.ASPxTextBox[] txtDiemCons = this.GetTxtDiemCons();
+        global::System.Web.UI.WebControls.HiddenField[] hdIdCons = this.GetHdIdCons();
         for (int index = 0; index < htmlNoiDungYs.Length; index++) {
             htmlNoiDungYs[index].Html = "";
             txtDiemCons[index].Text = "";
+            hdIdCons[index].Value = "0";
         }
     }
     

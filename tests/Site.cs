@@ -16,7 +16,7 @@ public sealed class Site : IDisposable
 {
     public const string Address = "http://127.0.0.1:8181/";
     public static readonly string Root = FindRoot();
-    private static readonly string Dir = Path.Combine(Path.GetTempPath(), "qlcauhoi-test-site");
+    public static readonly string Dir = Path.Combine(Path.GetTempPath(), "qlcauhoi-test-site");
     private readonly string connectionString;
 
     public Site()
@@ -91,6 +91,8 @@ public class SiteCollection : ICollectionFixture<Site> { }
 public class Browser
 {
     private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(3) };
+
+    public Browser() { client.DefaultRequestHeaders.ExpectContinue = false; }
     private readonly List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>>();
     private readonly List<Tuple<string, string, byte[]>> files = new List<Tuple<string, string, byte[]>>();
     public Uri Url { get; private set; }
@@ -105,16 +107,20 @@ public class Browser
         Assert.True(response.IsSuccessStatusCode, Html);
         form.Clear();
         files.Clear();
-        foreach (Match input in Regex.Matches(Html, "<input[^>]*>"))
+        // A page that Server.Transfer left may be followed by the rest of the first page: a
+        // browser posts the fields of the first form only.
+        string html = Regex.Match(Html, "<form.*?</form>", RegexOptions.Singleline).Value;
+        foreach (Match input in Regex.Matches(html, "<input[^>]*>"))
         {
             string type = Attr(input.Value, "type"), name = Attr(input.Value, "name");
-            if (name == null || new[] { "submit", "button", "file" }.Contains(type)) continue;
-            if ((type == "checkbox" || type == "radio") && !input.Value.Contains("checked")) continue;
-            form.Add(new KeyValuePair<string, string>(name, Attr(input.Value, "value") ?? ""));
+            if (name == null || new[] { "submit", "button" }.Contains(type)) continue;
+            if (type == "file") { files.Add(Tuple.Create(name, "", new byte[0])); continue; }
+            if ((type == "checkbox" || type == "radio") && !input.Value.Contains(" checked=")) continue;
+            form.Add(new KeyValuePair<string, string>(name, Attr(input.Value, "value") ?? (type == "checkbox" ? "on" : "")));
         }
-        foreach (Match area in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+        foreach (Match area in Regex.Matches(html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
             form.Add(new KeyValuePair<string, string>(area.Groups[1].Value, HttpUtility.HtmlDecode(Regex.Replace(area.Groups[2].Value, "^\r?\n", ""))));
-        foreach (Match select in Regex.Matches(Html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+        foreach (Match select in Regex.Matches(html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
         {
             Match option = Regex.Match(select.Groups[2].Value, "<option[^>]*selected[^>]*>");
             if (!option.Success) option = Regex.Match(select.Groups[2].Value, "<option[^>]*>");
@@ -132,10 +138,11 @@ public class Browser
     /// <summary>The posted value of a field.</summary>
     public string Field(string name) { return form.Where(f => f.Key == name).Select(f => f.Value).FirstOrDefault(); }
 
+    /// <summary>Sets a field; null leaves it out, as an unchecked check box.</summary>
     public Browser Set(string name, string value)
     {
         form.RemoveAll(f => f.Key == name);
-        form.Add(new KeyValuePair<string, string>(name, value));
+        if (value != null) form.Add(new KeyValuePair<string, string>(name, value));
         return this;
     }
 
@@ -157,6 +164,7 @@ public class Browser
 
     public Browser Upload(string name, string fileName, byte[] content)
     {
+        files.RemoveAll(f => f.Item1 == name);
         files.Add(Tuple.Create(name, fileName, content));
         return this;
     }
@@ -170,10 +178,16 @@ public class Browser
 
     private Browser Post()
     {
+        string tag = Regex.Match(Html, "<form[^>]*>").Value, action = Attr(tag, "action");
+        if (Attr(tag, "enctype") != "multipart/form-data")
+            return Load(client.PostAsync(new Uri(Url, action), new FormUrlEncodedContent(form)).Result);
         var content = new MultipartFormDataContent();
-        foreach (var field in form) content.Add(new StringContent(field.Value), field.Key);
-        foreach (var file in files) content.Add(new ByteArrayContent(file.Item3), file.Item1, file.Item2);
-        string action = Attr(Regex.Match(Html, "<form[^>]*>").Value, "action");
+        foreach (var field in form.Select(f => Tuple.Create(f.Key, (string)null, System.Text.Encoding.UTF8.GetBytes(f.Value))).Concat(files))
+        {
+            var part = new ByteArrayContent(field.Item3);
+            part.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"" + field.Item1 + "\"", FileName = field.Item2 == null ? null : "\"" + field.Item2 + "\"" };
+            content.Add(part);
+        }
         return Load(client.PostAsync(new Uri(Url, action), content).Result);
     }
 

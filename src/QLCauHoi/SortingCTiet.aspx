@@ -1,0 +1,29 @@
+<%@ Page Language="C#" Inherits="SortingCTiet" ValidateRequest="false" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title>Câu hỏi sắp xếp</title></head>
+<body>
+    <form id="form1" runat="server">
+        <h2>Câu hỏi sắp xếp</h2>
+        <asp:HiddenField ID="hdId" runat="server" />
+        <asp:HiddenField ID="hdIdTraLoi" runat="server" />
+        <table>
+            <tr><td>Loại câu hỏi</td><td><dx:ASPxComboBox ID="cboLoaiCauHoi" runat="server" /></td></tr>
+            <tr><td>Thuộc câu hỏi</td><td><dx:ASPxComboBox ID="cboThuocCauHoi" runat="server" /></td></tr>
+            <tr><td>Tên</td><td><dx:ASPxTextBox ID="txtTen" runat="server" /></td></tr>
+            <tr><td>Âm thanh, phim</td><td><asp:FileUpload ID="UploadFile" runat="server" /> <dx:ASPxButton ID="btnInsertMedia" runat="server" Text="Chèn" OnClick="btnInsertMedia_Click" /></td></tr>
+            <tr><td>Nội dung</td><td><dx:ASPxHtmlEditor ID="htmlNoiDungCauHoi" runat="server" /></td></tr>
+            <tr><td>Điểm</td><td><dx:ASPxTextBox ID="txtDiem" runat="server" /></td></tr>
+            <tr><td>Mục 1</td><td><dx:ASPxHtmlEditor ID="htmlSorting1" runat="server" /></td></tr>
+            <tr><td>Mục 2</td><td><dx:ASPxHtmlEditor ID="htmlSorting2" runat="server" /></td></tr>
+            <tr><td>Mục 3</td><td><dx:ASPxHtmlEditor ID="htmlSorting3" runat="server" /></td></tr>
+            <tr><td>Mục 4</td><td><dx:ASPxHtmlEditor ID="htmlSorting4" runat="server" /></td></tr>
+            <tr><td>Mục 5</td><td><dx:ASPxHtmlEditor ID="htmlSorting5" runat="server" /></td></tr>
+            <tr><td>Mục 6</td><td><dx:ASPxHtmlEditor ID="htmlSorting6" runat="server" /></td></tr>
+            <tr><td>Ghi chú</td><td><dx:ASPxMemo ID="txtGhiChu" runat="server" /></td></tr>
+        </table>
+        <dx:ASPxButton ID="btnCapNhat" runat="server" Text="Cập nhật" OnClick="btnCapNhat_Click" />
+        <dx:ASPxButton ID="btnThoat" runat="server" Text="Thoát" OnClick="btnThoat_Click" />
+    </form>
+</body>
+</html>
