@@ -72,6 +72,7 @@ public class ImportCauHoi : BasePage
         if (!IsPostBack)
         {
             LoadData();
+            LoadDSCauHoi();
         }
         else
         {
