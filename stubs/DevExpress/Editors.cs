@@ -23,6 +23,13 @@ namespace DevExpress.Web.ASPxClasses
     /// <summary>Reads a named field of a DataRowView (any case) or a property of an object.</summary>
     public static class FieldReader
     {
+        /// <summary>The rows of a data source: a DataTable's views or the items of a list.</summary>
+        public static IEnumerable Rows(object dataSource)
+        {
+            var table = dataSource as System.Data.DataTable;
+            return table != null ? table.DefaultView : (IEnumerable)dataSource;
+        }
+
         public static object Get(object row, string field)
         {
             var view = row as System.Data.DataRowView;
@@ -120,8 +127,7 @@ namespace DevExpress.Web.ASPxEditors
         public override void DataBind()
         {
             items.Clear();
-            IEnumerable rows = DataSource is System.Data.DataTable ? ((System.Data.DataTable)DataSource).DefaultView : (IEnumerable)DataSource;
-            foreach (object row in rows)
+            foreach (object row in FieldReader.Rows(DataSource))
             {
                 string[] textFields = string.IsNullOrEmpty(TextField)
                     ? FieldReader.Names(row).Where(n => !n.Equals(ValueField, StringComparison.OrdinalIgnoreCase)).ToArray()

@@ -63,8 +63,7 @@ namespace DevExpress.Web.ASPxGridView
 
         public override void DataBind()
         {
-            IEnumerable source = DataSource is System.Data.DataTable ? ((System.Data.DataTable)DataSource).DefaultView : (IEnumerable)DataSource;
-            List<object> list = source.Cast<object>().ToList();
+            List<object> list = FieldReader.Rows(DataSource).Cast<object>().ToList();
             fields = list.Count > 0 ? FieldReader.Names(list[0]) : new string[0];
             rows = list.Select(r => fields.Select(f => FieldReader.Get(r, f)).ToArray()).ToList();
             FocusedRowIndex = rows.Count == 0 ? -1 : Math.Min(Math.Max(FocusedRowIndex, 0), rows.Count - 1);
@@ -194,8 +193,7 @@ namespace DevExpress.Web.ASPxTreeList
         {
             nodes.Clear();
             roots.Clear();
-            IEnumerable source = DataSource is System.Data.DataTable ? ((System.Data.DataTable)DataSource).DefaultView : (IEnumerable)DataSource;
-            foreach (object row in source)
+            foreach (object row in FieldReader.Rows(DataSource))
             {
                 var node = new TreeListNode { TreeList = this };
                 foreach (string field in FieldReader.Names(row)) node.Values[field] = FieldReader.Get(row, field);
