@@ -29,7 +29,6 @@ events {}
 http {
     access_log off;
     client_max_body_size 50m;
-    client_body_buffer_size 50m;
     server {
         listen 127.0.0.1:$PORT;
         root $SITE;

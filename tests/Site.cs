@@ -91,8 +91,6 @@ public class SiteCollection : ICollectionFixture<Site> { }
 public class Browser
 {
     private readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromMinutes(3) };
-
-    public Browser() { client.DefaultRequestHeaders.ExpectContinue = false; }
     private readonly List<KeyValuePair<string, string>> form = new List<KeyValuePair<string, string>>();
     private readonly List<Tuple<string, string, byte[]>> files = new List<Tuple<string, string, byte[]>>();
     public Uri Url { get; private set; }
