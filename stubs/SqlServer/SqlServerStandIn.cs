@@ -68,10 +68,10 @@ namespace SqlServerStandIn
             new[] { @"(?<!\w)N$", "" },
         };
 
-        /// <summary>T-SQL to PostgreSQL, outside string literals.</summary>
+        /// <summary>T-SQL to PostgreSQL, outside string literals and comments.</summary>
         public static string Translate(string sql)
         {
-            string[] parts = Regex.Split(sql ?? "", "('(?:[^']|'')*')");
+            string[] parts = Regex.Split(sql ?? "", "('(?:[^']|'')*'|--[^\n]*)");
             for (int i = 0; i < parts.Length; i += 2)
             {
                 foreach (string[] rule in Rules)
