@@ -105,10 +105,8 @@ public class Browser
         Assert.True(response.IsSuccessStatusCode, Html);
         form.Clear();
         files.Clear();
-        // A page that Server.Transfer left may be followed by the rest of the first page: a
-        // browser posts the fields of the first form only.
-        string html = Regex.Match(Html, "<form.*?</form>", RegexOptions.Singleline).Value;
-        foreach (Match input in Regex.Matches(html, "<input[^>]*>"))
+        Assert.True(Regex.Matches(Html, "<form").Count <= 1, "one page per response: " + Html);
+        foreach (Match input in Regex.Matches(Html, "<input[^>]*>"))
         {
             string type = Attr(input.Value, "type"), name = Attr(input.Value, "name");
             if (name == null || new[] { "submit", "button" }.Contains(type)) continue;
@@ -116,9 +114,9 @@ public class Browser
             if ((type == "checkbox" || type == "radio") && !input.Value.Contains(" checked=")) continue;
             form.Add(new KeyValuePair<string, string>(name, Attr(input.Value, "value") ?? (type == "checkbox" ? "on" : "")));
         }
-        foreach (Match area in Regex.Matches(html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
+        foreach (Match area in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
             form.Add(new KeyValuePair<string, string>(area.Groups[1].Value, HttpUtility.HtmlDecode(Regex.Replace(area.Groups[2].Value, "^\r?\n", ""))));
-        foreach (Match select in Regex.Matches(html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+        foreach (Match select in Regex.Matches(Html, "<select[^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
         {
             Match option = Regex.Match(select.Groups[2].Value, "<option[^>]*selected[^>]*>");
             if (!option.Success) option = Regex.Match(select.Groups[2].Value, "<option[^>]*>");
