@@ -17,11 +17,16 @@ namespace DRAVATRO.Library.Common
         public static string DirFileMedia = "~/Upload/Media";
 
         #region Data access
-        /// <summary>Runs sql on the connection string "QLCauHoi" of web.config; values are its
-        /// parameters @p0, @p1, ...</summary>
+        /// <summary>The connection string "QLCauHoi" of web.config and its provider.</summary>
+        private static ConnectionStringSettings Settings
+        {
+            get { return ConfigurationManager.ConnectionStrings["QLCauHoi"]; }
+        }
+
+        /// <summary>A command of sql on conn; values are its parameters @p0, @p1, ...</summary>
         private DbCommand Command(DbConnection conn, string sql, object[] values)
         {
-            DbCommand cmd = DbProviderFactories.GetFactory(ConfigurationManager.ConnectionStrings["QLCauHoi"].ProviderName).CreateCommand();
+            DbCommand cmd = DbProviderFactories.GetFactory(Settings.ProviderName).CreateCommand();
             cmd.Connection = conn;
             cmd.CommandText = sql;
             for (int i = 0; i < values.Length; i++)
@@ -36,9 +41,8 @@ namespace DRAVATRO.Library.Common
 
         private DbConnection Open()
         {
-            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["QLCauHoi"];
-            DbConnection conn = DbProviderFactories.GetFactory(settings.ProviderName).CreateConnection();
-            conn.ConnectionString = settings.ConnectionString;
+            DbConnection conn = DbProviderFactories.GetFactory(Settings.ProviderName).CreateConnection();
+            conn.ConnectionString = Settings.ConnectionString;
             conn.Open();
             return conn;
         }
