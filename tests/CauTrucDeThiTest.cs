@@ -15,7 +15,7 @@ public class CauTrucDeThiTest
     {
         string ma = (nextCode++).ToString();
         site.Sql("INSERT INTO tblLoaiCauHoi(Ma,Ten) VALUES(@p0, @p1), (@p0 || '.001', @p1 || 'a')", ma, "Cat" + ma);
-        site.Sql("DELETE FROM tblLoaiCauHoi_Cache; INSERT INTO tblLoaiCauHoi_Cache SELECT ID,Ma,Ten,NoiDung,GhiChu FROM tblLoaiCauHoi");
+        site.RefreshCache();
         site.Sql("INSERT INTO tblCauHoi(IDLoaiCauHoi,IDCauHoiCha,IDCachHoi,Ten) SELECT ID, v.cha, 1, 'q' FROM tblLoaiCauHoi, (VALUES (0), (0), (-1), (5)) v(cha) WHERE Ma=@p0", ma);
         site.Sql("INSERT INTO tblCauHoi(IDLoaiCauHoi,IDCauHoiCha,IDCachHoi,Ten) SELECT ID, 0, 1, 'q' FROM tblLoaiCauHoi WHERE Ma=@p0", ma + ".001");
         if (site.Scalar("SELECT count(*) FROM tblMonThi").Equals(0L)) site.Sql("INSERT INTO tblMonThi(Ten) VALUES('Toan'), ('Van')");

@@ -15,7 +15,7 @@ public class QuestionTest
     {
         string ma = (nextCode++).ToString();
         site.Sql("INSERT INTO tblLoaiCauHoi(Ma,Ten) VALUES(@p0, @p1)", ma, "Cat" + ma);
-        site.Sql("DELETE FROM tblLoaiCauHoi_Cache; INSERT INTO tblLoaiCauHoi_Cache SELECT ID,Ma,Ten,NoiDung,GhiChu FROM tblLoaiCauHoi");
+        site.RefreshCache();
         return ma;
     }
 

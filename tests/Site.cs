@@ -76,6 +76,12 @@ public sealed class Site : IDisposable
         }
     }
 
+    /// <summary>Refills the category cache after categories were inserted here.</summary>
+    public void RefreshCache()
+    {
+        Sql("DELETE FROM tblLoaiCauHoi_Cache; INSERT INTO tblLoaiCauHoi_Cache SELECT ID,Ma,Ten,NoiDung,GhiChu FROM tblLoaiCauHoi");
+    }
+
     public object Scalar(string sql, params object[] values)
     {
         List<object[]> rows = Sql(sql, values);

@@ -149,10 +149,17 @@ namespace DRAVATRO.Library.Common
 
         public void LoadComboBox(ASPxComboBox cbo, string sql, bool bSelectFirst)
         {
-            cbo.Items.Clear();
-            foreach (DataRow row in getDataTable(sql).Rows)
-                cbo.Items.Add(new ListEditItem(fView(getString(row[1])), row[0]));
+            LoadItems(cbo, sql);
             cbo.SelectedIndex = bSelectFirst && cbo.Items.Count > 0 ? 0 : -1;
+        }
+
+        /// <summary>The rows of sql (value, text) as the items, none selected.</summary>
+        private void LoadItems(ListEditBase list, string sql)
+        {
+            list.Items.Clear();
+            foreach (DataRow row in getDataTable(sql).Rows)
+                list.Items.Add(new ListEditItem(fView(getString(row[1])), row[0]));
+            list.SelectedIndex = -1;
         }
 
         /// <summary>The rows of sql after a first item (value, text), selected when bSelect.</summary>
@@ -182,10 +189,7 @@ namespace DRAVATRO.Library.Common
 
         public void LoadListBox(ASPxListBox lst, string sql)
         {
-            lst.Items.Clear();
-            foreach (DataRow row in getDataTable(sql).Rows)
-                lst.Items.Add(new ListEditItem(fView(getString(row[1])), row[0]));
-            lst.SelectedIndex = -1;
+            LoadItems(lst, sql);
         }
 
         /// <summary>The value of the selected item, or "" when none is selected.</summary>
