@@ -128,7 +128,7 @@ public partial class LoaiCauHoi : BasePage
             int Id = Convert.ToInt32(gvListData.GetRowValues(gvListData.FocusedRowIndex, "ID"));
             LoaiCauHoiModel.Instance.LoadLoaiCauHoi(Id);
             sSaveCookies();
-            string sURL = "~/QLCauHoi/LoaiCauHoiCTiet.aspx?View=1&Id=" + Id;
+            string sURL = string.Format("~/QLCauHoi/LoaiCauHoiCTiet.aspx?View=1&MaLoaiCauHoiCha={0}&Id={1}", hdMaLoaiCauHoi.Value, Id);
             Server.Transfer(sURL);
         }
         catch

@@ -74,6 +74,7 @@ public class LoaiCauHoiTest
 
         Browser view = list.Set("gvListData$focus", list.Row("gvListData", "Moved").ToString()).Click("btnChiTiet");
         Assert.Equal("Moved", view.Field("txtTen"));
+        Assert.Contains("selected=\"selected\">MoveFrom</option>", view.Html);
         Assert.DoesNotContain("btnCapNhat", view.Html);
 
         list = List().PostBack("treeLoai", Ma("MoveFrom"));
@@ -86,7 +87,7 @@ public class LoaiCauHoiTest
     }
 
     [Fact]
-    public void DeleteRemovesOnlyTheCheckedRows()
+    public void DeleteRemovesTheCheckedRowsAndTheCategoriesUnderThem()
     {
         Add(List().Click("btnRoot"), "DelParent");
         Add(List().PostBack("treeLoai", Ma("DelParent")), "Del1", "Del2");
@@ -99,5 +100,10 @@ public class LoaiCauHoiTest
         Assert.Null(Ma("Del1"));
         Assert.Equal(0L, site.Scalar("SELECT count(*) FROM tblLoaiCauHoi_Cache WHERE Ten LIKE 'Del1'"));
         Assert.DoesNotContain(">Del1</a>", List().Html);
+
+        string parent = Ma("DelParent");
+        list = List().Click("btnRoot");
+        list.Check("gvListData$check", list.Row("gvListData", "DelParent").ToString()).Click("btnXoa");
+        Assert.Equal(0L, site.Scalar("SELECT (SELECT count(*) FROM tblLoaiCauHoi WHERE Ma LIKE @p0) + (SELECT count(*) FROM tblLoaiCauHoi_Cache WHERE Ma LIKE @p0)", parent + "%"));
     }
 }

@@ -36,9 +36,10 @@ namespace DRAVATRO.Model
             ut.ExecuteSQL("UPDATE tblLoaiCauHoi SET Ma=@p0,Ten=@p1,NoiDung=@p2,GhiChu=@p3 WHERE ID=@p4", bean.Ma, bean.Ten, bean.NoiDung, bean.GhiChu, bean.Id);
         }
 
+        /// <summary>Deletes the category and the categories under it (codes that start with its code and a dot).</summary>
         public void DeleteLoaiCauHoi(int id)
         {
-            ut.ExecuteSQL("DELETE FROM tblLoaiCauHoi WHERE ID=@p0", id);
+            ut.ExecuteSQL("DELETE FROM tblLoaiCauHoi WHERE ID=@p0 OR Ma LIKE (SELECT Ma FROM tblLoaiCauHoi WHERE ID=@p0) + '.%'", id);
         }
     }
 }
