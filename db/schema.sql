@@ -95,3 +95,6 @@ INSERT INTO [tblCachHoi]([ID],[Ten]) VALUES(6, N'Sắp xếp');
 -- The tree pages open on the focused node of the tree, so the bank starts with one category.
 INSERT INTO [tblLoaiCauHoi]([Ma],[Ten],[NoiDung],[GhiChu]) VALUES(N'001', N'Chung', N'', N'');
 INSERT INTO [tblLoaiCauHoi_Cache]([ID],[Ma],[Ten],[NoiDung],[GhiChu]) SELECT [ID],[Ma],[Ten],[NoiDung],[GhiChu] FROM [tblLoaiCauHoi];
+
+-- The structure editor offers the subjects of tblMonThi, so the bank starts with one subject.
+INSERT INTO [tblMonThi]([Ten]) VALUES(N'Chung');

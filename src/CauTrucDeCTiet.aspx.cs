@@ -141,7 +141,7 @@ public partial class CauTrucDeCTiet : BasePage
             cauTrucDeThiChiTiet.IdCauTrucDe = entity.Id;
             cauTrucDeThiChiTiet.IdLoaiCauHoi = lcht.IdLoaiCauHoi;
             cauTrucDeThiChiTiet.SoCauHoi = lcht.SoCauHoi;
-            cauTrucDeThiChiTiet.STT = lcht.ThuTu;
+            cauTrucDeThiChiTiet.STT = lstLoaiCauHoi.IndexOf(lcht);
             if (cauTrucDeThiChiTiet.Id != 0)
             {
                 LoaiCauHoi_CauTrucDeThiModel.Instance.UpdateLoaiCauHoi_CauTrucDeThi(cauTrucDeThiChiTiet);

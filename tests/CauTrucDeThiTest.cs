@@ -18,7 +18,6 @@ public class CauTrucDeThiTest
         site.RefreshCache();
         site.Sql("INSERT INTO tblCauHoi(IDLoaiCauHoi,IDCauHoiCha,IDCachHoi,Ten) SELECT ID, v.cha, 1, 'q' FROM tblLoaiCauHoi, (VALUES (0), (0), (-1), (5)) v(cha) WHERE Ma=@p0", ma);
         site.Sql("INSERT INTO tblCauHoi(IDLoaiCauHoi,IDCauHoiCha,IDCachHoi,Ten) SELECT ID, 0, 1, 'q' FROM tblLoaiCauHoi WHERE Ma=@p0", ma + ".001");
-        if (site.Scalar("SELECT count(*) FROM tblMonThi").Equals(0L)) site.Sql("INSERT INTO tblMonThi(Ten) VALUES('Toan'), ('Van')");
         return new[] { ma, ma + ".001" };
     }
 
@@ -44,7 +43,7 @@ public class CauTrucDeThiTest
     public void CreateSavesTheStructureAndItsRowsInGridOrder()
     {
         string[] ma = Categories();
-        Browser editor = List().Click("btnThem").Set("txtTen", "De1").Set("txtGhiChu", "note").Set("txtThoiGianLamBai", "45").Select("cboMonThi", "Van");
+        Browser editor = List().Click("btnThem").Set("txtTen", "De1").Set("txtGhiChu", "note").Set("txtThoiGianLamBai", "45").Select("cboMonThi", "Chung");
         Assert.Equal("4", editor.PostBack("treeLoai", ma[0]).Text("lbTongSoCau"));
         Add(Add(editor, ma[0], "3"), ma[1], "1");
         Assert.Equal(new[] { "Cat" + ma[0] + "=3", "Cat" + ma[0] + "a=1" }, Rows(editor));
@@ -54,7 +53,7 @@ public class CauTrucDeThiTest
         Assert.Equal("Cấu trúc đề đã được thêm!", editor.Text("lbThongBao"));
         Assert.Equal("", editor.Field("txtTen"));
         Assert.Empty(Rows(editor));
-        Assert.Equal(new object[] { "note", "Van", 45 }, site.Sql("SELECT s.GhiChu, m.Ten, s.ThoiGianLamBai FROM tblCauTrucDeThi s JOIN tblMonThi m ON m.ID=s.IDMonThi WHERE s.Ten='De1'")[0]);
+        Assert.Equal(new object[] { "note", "Chung", 45 }, site.Sql("SELECT s.GhiChu, m.Ten, s.ThoiGianLamBai FROM tblCauTrucDeThi s JOIN tblMonThi m ON m.ID=s.IDMonThi WHERE s.Ten='De1'")[0]);
         Assert.Equal("Cat" + ma[0] + "=3,Cat" + ma[0] + "a=1", Stored("De1"));
     }
 
@@ -109,10 +108,11 @@ public class CauTrucDeThiTest
         Assert.DoesNotContain("btnCapNhat", view.Html);
 
         Browser editor = List().Select("lstCauTrucDe", "De3").Click("btnSua");
-        editor.Check("gvListData$check", "1").Click("btnRemove");
-        Add(editor, ma[0], "1").Set("txtTen", "De3b");
+        editor.Check("gvListData$check", "0").Check("gvListData$check", "1").Click("btnRemove");
+        string[] grid = Rows(Add(editor, ma[1], "1").Set("txtTen", "De3b"));
+        Assert.Equal(new[] { "Cat" + ma[0] + "=10", "Cat" + ma[0] + "a=1" }, grid);
         Assert.EndsWith("/QLCauTrucDeThi.aspx", editor.Click("btnCapNhat").Url.AbsolutePath);
-        Assert.Equal("Cat" + ma[0] + "a=5,Cat" + ma[0] + "=1", Stored("De3b"));
+        Assert.Equal(grid, Rows(List().Select("lstCauTrucDe", "De3b").Click("btnSua")));
         Assert.Equal(2L, site.Scalar("SELECT count(*) FROM tblLoaiCauHoi_CauTrucDeThi WHERE IDCauTrucDe=@p0", id));
 
         list = List().Select("lstCauTrucDe", "De3b").Click("btnXoa");
