@@ -458,6 +458,7 @@ public class ImportCauHoi : BasePage
     protected void btnChon_Click(object sender, EventArgs e)
     {
         LoadDSCauHoi();
+        hdIdCauHoi1.Value = hdIdCauHoi2.Value = "";
     }
     protected void btnAdd_Click(object sender, EventArgs e)
     {
@@ -494,5 +495,6 @@ public class ImportCauHoi : BasePage
     protected void cboLoaiCauHoi_SelectedIndexChanged(object sender, EventArgs e)
     {
         LoadDSCauHoi();
+        hdIdCauHoi1.Value = hdIdCauHoi2.Value = "";
     }
 }

@@ -36,9 +36,11 @@ public class ImportCauHoiTest
         Assert.True(Lists(page, "lstChuaPhanLoai", "ImpA1") && Lists(page, "lstChuaPhanLoai", "ImpB1"));
         Assert.Equal("(" + site.Scalar("SELECT count(*) FROM tblCauHoi_Tmp") + ")", page.Text("lbSoCau1"));
 
-        page.Select("cboLoaiCauHoi", "TypeB").PostBack("cboLoaiCauHoi");
+        page.Set("hdIdCauHoi1", a.ToString()).Select("cboLoaiCauHoi", "TypeB").PostBack("cboLoaiCauHoi");
         Assert.False(Lists(page, "lstChuaPhanLoai", "ImpA1"));
         Assert.True(Lists(page, "lstChuaPhanLoai", "ImpB1"));
+        page.Click("btnXoa").Set("hdIdCauHoi1", a.ToString()).Click("btnChon").Click("btnXoa");
+        Assert.Equal(1L, site.Scalar("SELECT count(*) FROM tblCauHoi_Tmp WHERE ID=@p0", a));
 
         page = Page().Set("hdIdCauHoi1", a + "," + b).Click("btnAdd");
         Assert.True(Lists(page, "lstChon", "ImpA1") && Lists(page, "lstChon", "ImpA2"));

@@ -184,7 +184,7 @@ public class QuestionTest
 
         list.Set("chkTracNghiem", null).Click("btnLoc");
         Assert.Equal(new[] { true, false, true, false }, new[] { "LPassage", "LChild", "LShort", "LChoice" }.Select(n => list.Row("gvListData", n) >= 0));
-        list.Set("txtTen", "LCho").Set("chkTracNghiem", "on").Click("btnLoc");
+        list.Set("txtTen", "lcho").Set("chkTracNghiem", "on").Click("btnLoc");
         Assert.Equal(new[] { false, true }, new[] { "LShort", "LChoice" }.Select(n => list.Row("gvListData", n) >= 0));
 
         list = List(ma).Click("btnXoa");
