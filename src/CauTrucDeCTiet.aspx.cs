@@ -265,25 +265,26 @@ public partial class CauTrucDeCTiet : BasePage
         { }
     }
     /// <summary>
-    /// Swaps the item at vt with its neighbour and moves their ThuTu values by one in opposite
-    /// directions. List position and saved order then change together.
+    /// Swaps the item at vt with its neighbour, and their ThuTu values with them.
     /// </summary>
     private void DiChuyen(int vt, bool Up)
     {
         if (Up) //Di chuyển lên
         {
             if (vt <= 0) return; //Ở dòng đầu tiên - Không thể lên nữa
-            lstLoaiCauHoi[vt].ThuTu -= 1;
-            lstLoaiCauHoi[vt - 1].ThuTu += 1;
+            int thuTu = lstLoaiCauHoi[vt].ThuTu;
+            lstLoaiCauHoi[vt].ThuTu = lstLoaiCauHoi[vt - 1].ThuTu;
+            lstLoaiCauHoi[vt - 1].ThuTu = thuTu;
             LoaiCauHoiTemp tmp = lstLoaiCauHoi[vt];
             lstLoaiCauHoi[vt] = lstLoaiCauHoi[vt - 1];
             lstLoaiCauHoi[vt - 1] = tmp;
         }
         else //Di chuyển xuống
         {
-            if (vt >= lstLoaiCauHoi.Count - 1) return; //Ở dòng cuối cùng - Không thể xuống tiếp
-            lstLoaiCauHoi[vt].ThuTu += 1;
-            lstLoaiCauHoi[vt + 1].ThuTu -= 1;
+            if (vt < 0 || vt >= lstLoaiCauHoi.Count - 1) return; //Ở dòng cuối cùng - Không thể xuống tiếp
+            int thuTu = lstLoaiCauHoi[vt].ThuTu;
+            lstLoaiCauHoi[vt].ThuTu = lstLoaiCauHoi[vt + 1].ThuTu;
+            lstLoaiCauHoi[vt + 1].ThuTu = thuTu;
             LoaiCauHoiTemp tmp = lstLoaiCauHoi[vt];
             lstLoaiCauHoi[vt] = lstLoaiCauHoi[vt + 1];
             lstLoaiCauHoi[vt + 1] = tmp;

@@ -76,6 +76,8 @@ public partial class LoaiCauHoi : BasePage
     }
     private void LoadData()
     {
+        // Rebinds the tree, so a category deleted on this postback leaves it.
+        ut.LoadTreeList(treeLoai, ut.getDataTable("SELECT Id,Ma,Ten,case when len(Ma)>4 then left(Ma,len(Ma)-4) else '' end AS MaCha FROM tblLoaiCauHoi_Cache"), "Ma", "MaCha");
     }
     protected void btnThoat_Click(object sender, EventArgs e)
     {
@@ -92,7 +94,7 @@ public partial class LoaiCauHoi : BasePage
     protected void treeLoai_FocusedNodeChanged(object sender, EventArgs e)
     {
         string Ma = ut.GetValueTreeList(treeLoai);
-        lbNhan.Text = "Danh sách loại câu hỏi thuộc loại: " + treeLoai.FocusedNode.GetValue("Ten").ToString();
+        lbNhan.Text = "Danh sách loại câu hỏi thuộc loại: " + (treeLoai.FocusedNode == null ? "" : treeLoai.FocusedNode.GetValue("Ten").ToString());
         hdMaLoaiCauHoi.Value = Ma;
         // Quotes in the code are doubled because it is placed inside a SQL string literal. Rows
         // are matched on the same parent-code rule the tree uses.
@@ -154,8 +156,12 @@ public partial class LoaiCauHoi : BasePage
         {
         }
         LoadData();
-        // The child list is reloaded for the current node so deleted rows disappear.
-        treeLoai_FocusedNodeChanged(sender, e);
+        // The list shown before the delete is reloaded, the top level or the current node's
+        // children, so deleted rows disappear.
+        if (hdMaLoaiCauHoi.Value == "Root")
+            btnRoot_Click(sender, e);
+        else
+            treeLoai_FocusedNodeChanged(sender, e);
     }
     protected void btnRoot_Click(object sender, EventArgs e)
     {

@@ -28,7 +28,8 @@ public partial class QLCauHoi : BasePage
             if (idLoai > 0)
             {
                 DRAVATRO.Bean.LoaiCauHoiBean tBean = DRAVATRO.Model.LoaiCauHoiModel.Instance.LoadLoaiCauHoi(idLoai);
-                ut.SetValueForTreeList(treeLoai, tBean.Ma);
+                if (tBean != null)
+                    ut.SetValueForTreeList(treeLoai, tBean.Ma);
             }
             treeLoai_FocusedNodeChanged(sender, e);
         }
@@ -118,7 +119,7 @@ public partial class QLCauHoi : BasePage
         String Gia_Tri = ut.GetValueTreeList(treeLoai);
         string sSQL = string.Format("Select Id from tblLoaiCauHoi Where Ma='{0}'", (Gia_Tri ?? "").Replace("'", "''"));
         int idLch = ut.fGetID_sql(sSQL);
-        lbNhan.Text = treeLoai.FocusedNode.GetValue("Ten").ToString();
+        lbNhan.Text = treeLoai.FocusedNode == null ? "" : treeLoai.FocusedNode.GetValue("Ten").ToString();
         hdIdLoaiCauHoi.Value = idLch.ToString();
 
         if (txtTen.Text.Trim() == "")

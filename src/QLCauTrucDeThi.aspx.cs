@@ -120,14 +120,15 @@ public partial class QLCauTrucDeThi : BasePage
             if (lstCauTrucDe.SelectedIndex < 0)
                 return;
             int IdCauTrucDe = ut.getInt(ut.getValueListBox(lstCauTrucDe));
-            // The category links are removed before the structure row itself. Any failure in this
-            // sequence is swallowed and the list is reloaded anyway.
+            // The category links are removed before the structure row itself. A failure in this
+            // sequence is reported above the list, which is reloaded anyway.
             string sSQL = string.Format("DELETE FROM tblLoaiCauHoi_CauTrucDeThi WHERE IDCauTrucDe={0}", IdCauTrucDe);
             ut.ExecuteSQL(sSQL);
             CauTrucDeThiModel.Instance.DeleteCauTrucDeThi(IdCauTrucDe);
         }
         catch
         {
+            lbNhan.Text = "Không xóa được cấu trúc đề thi!";
         }
         LoadData();
         lstCauTrucDe_SelectedIndexChanged(sender, e);

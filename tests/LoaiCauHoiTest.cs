@@ -45,6 +45,9 @@ public class LoaiCauHoiTest
     [Fact]
     public void ListShowsChildrenOfTheChosenNodeAndReopensOnIt()
     {
+        site.Sql("DELETE FROM tblLoaiCauHoi_Cache");
+        try { Assert.Equal("Danh sách loại câu hỏi thuộc loại: ", List().Text("lbNhan")); }
+        finally { site.RefreshCache(); }
         Add(List().Click("btnRoot"), "ListTop");
         Add(List().PostBack("treeLoai", Ma("ListTop")), "ListChild");
         Browser list = List().PostBack("treeLoai", Ma("ListTop"));
@@ -103,7 +106,8 @@ public class LoaiCauHoiTest
 
         string parent = Ma("DelParent");
         list = List().Click("btnRoot");
-        list.Check("gvListData$check", list.Row("gvListData", "DelParent").ToString()).Click("btnXoa");
+        list = list.Check("gvListData$check", list.Row("gvListData", "DelParent").ToString()).Click("btnXoa");
+        Assert.Equal("Danh sách loại câu hỏi gốc", list.Text("lbNhan"));
         Assert.Equal(0L, site.Scalar("SELECT (SELECT count(*) FROM tblLoaiCauHoi WHERE Ma LIKE @p0) + (SELECT count(*) FROM tblLoaiCauHoi_Cache WHERE Ma LIKE @p0)", parent + "%"));
     }
 }

@@ -197,5 +197,9 @@ public class QuestionTest
         list = list.Click("btnShortAnswer").Click("btnThoat");
         Assert.Equal(cat.ToString(), list.Field("hdIdLoaiCauHoi"));
         Assert.True(list.Row("gvListData", "LShort") >= 0);
+
+        site.Sql("DELETE FROM tblLoaiCauHoi WHERE ID=@p0; DELETE FROM tblLoaiCauHoi_Cache", cat);
+        try { Assert.Equal("", list.Get("QLCauHoi/QLCauHoi.aspx").Text("lbNhan")); }
+        finally { site.RefreshCache(); }
     }
 }
