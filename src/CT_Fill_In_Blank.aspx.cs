@@ -70,6 +70,8 @@ public partial class Fill_In_BlankCTiet : BasePage
         }
         catch
         {
+            // A question that was found but failed to load is not turned into a new one.
+            if (clsUtils.IntValue(hdId.Value) != 0) throw;
             hdId.Value = "0";
             // A new question defaults to standalone (DOC_LAP), with its category taken from the
             // IdLoaiCauHoi query value.
@@ -156,12 +158,12 @@ public partial class Fill_In_BlankCTiet : BasePage
         string fileName = ut.File_GetFileName(myFile.FileName);
 
         // Only the last four characters are checked, as in ".mp3". A file name shorter than four
-        // characters throws here.
-        if (audioExts.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0)
+        // characters is neither.
+        if (fileName.Length >= 4 && audioExts.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0)
         {
             intFile = 1;
         }
-        else if (videoExts.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0)
+        else if (fileName.Length >= 4 && videoExts.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0)
         {
             intFile = 2;
         }

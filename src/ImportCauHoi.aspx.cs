@@ -203,13 +203,15 @@ public class ImportCauHoi : BasePage
         HttpPostedFile uploadingFile = UploadFile.PostedFile;
         string fileName = Server.MapPath(Utils.DirUploadTmp) + "\\";
         string fullFileName = "";
-        if (uploadingFile != null)
+        // Only a Word file is taken; it is removed from the upload folder once read.
+        if (uploadingFile != null && Array.IndexOf(new string[] { ".doc", ".docx" }, System.IO.Path.GetExtension(uploadingFile.FileName).ToLower()) >= 0)
         {
             fullFileName = string.Format("{0}A{1}_{2}", fileName, DateTime.Now.Ticks, System.IO.Path.GetFileName(uploadingFile.FileName));
             UploadFile.PostedFile.SaveAs(fullFileName);
             
             string Content = Word_GetContent(fullFileName) ;
             GetData(Content);
+            System.IO.File.Delete(fullFileName);
      
             
         }
@@ -332,8 +334,7 @@ public class ImportCauHoi : BasePage
                       ut.fStore(NoiDungCauHoi)
                   );
 
-                ut.ExecuteSQL(sql);
-                int CauHoiId = ut.fGetID_sql("Select ID from tblCauHoi_tmp ORDER By ID DESC");
+                int CauHoiId = ut.fGetID_sql(sql + "; SELECT SCOPE_IDENTITY()");
                 int Dem = 0;
 
                 //Tìm các trả lời
@@ -487,7 +488,7 @@ public class ImportCauHoi : BasePage
         {
             return;
         }
-        string sql = string.Format("DELETE FROM tblCauHoi_Tmp WHERE ID IN ({0})", IdCauHoi);
+        string sql = string.Format("DELETE FROM tblTraLoi_Tmp WHERE IDCauHoi IN ({0});DELETE FROM tblCauHoi_Tmp WHERE ID IN ({0})", IdCauHoi);
         ut.ExecuteSQL(sql);
         LoadDSCauHoi();
         hdIdCauHoi1.Value = "";

@@ -80,6 +80,8 @@ public partial class MatchingCTiet : BasePage
         }
         catch
         {
+            // A question that was found but failed to load is not turned into a new one.
+            if (clsUtils.IntValue(hdId.Value) != 0) throw;
             hdId.Value = "0";
             ut.SetValueForComboBox(cboThuocCauHoi, clsThuocCauHoi.DOC_LAP);
 
@@ -90,6 +92,8 @@ public partial class MatchingCTiet : BasePage
 
             hdIdTraLoi.Value = "0";
             txtDiem.Text = "0";
+            htmlMatchingAnswer1.Html = htmlMatchingAnswer2.Html = htmlMatchingAnswer3.Html = htmlMatchingAnswer4.Html = htmlMatchingAnswer5.Html = htmlMatchingAnswer6.Html = "";
+            htmlMatchingAnswerA.Html = htmlMatchingAnswerB.Html = htmlMatchingAnswerC.Html = htmlMatchingAnswerD.Html = htmlMatchingAnswerE.Html = htmlMatchingAnswerF.Html = "";
 
             ut.SetValueForComboBox(cboLoaiCauHoi, ut.getInt(Request.QueryString["IdLoaiCauHoi"]));
         }
@@ -224,8 +228,8 @@ public partial class MatchingCTiet : BasePage
         string FilterVideo = ".avi;.mov;.wmv";
         string FileName = ut.File_GetFileName(myFile.FileName);
 
-        if (FilterAudio.IndexOf(FileName.Substring(FileName.Length - 4).ToLower()) >= 0) lnTyeMedia = 1;
-        else if (FilterVideo.IndexOf(FileName.Substring(FileName.Length - 4).ToLower()) >= 0) lnTyeMedia = 2;
+        if (FileName.Length >= 4 && FilterAudio.IndexOf(FileName.Substring(FileName.Length - 4).ToLower()) >= 0) lnTyeMedia = 1;
+        else if (FileName.Length >= 4 && FilterVideo.IndexOf(FileName.Substring(FileName.Length - 4).ToLower()) >= 0) lnTyeMedia = 2;
         if (lnTyeMedia == 0) return;
 
         string lcPathFile = Server.MapPath(Utils.DirFileMedia) + "/";

@@ -73,8 +73,8 @@ public partial class MultiChoiceCTiet : BasePage
         ut.LoadComboBox(cboLoaiCauHoi, sql, false);
         LoadCboThuocCauHoi();
 
-        // Any failure here, such as a missing Id, an Id that won't parse, or a question that can't
-        // be loaded, falls back to a blank form for a new question.
+        // A missing Id, an Id that won't parse, or one that no question has falls back to a blank
+        // form for a new question.
         try
         {
             int id = Convert.ToInt32(Request.QueryString["Id"]);
@@ -175,6 +175,8 @@ public partial class MultiChoiceCTiet : BasePage
         }
         catch
         {
+            // A question that was found but failed to load is not turned into a new one.
+            if (clsUtils.IntValue(hdId.Value) != 0) throw;
             // Tao moi cau hoi
             KhoiTao();
 

@@ -82,6 +82,8 @@ public partial class ShortAnswerCTiet : BasePage
         }
         catch
         {
+            // A question that was found but failed to load is not turned into a new one.
+            if (clsUtils.IntValue(hdId.Value) != 0) throw;
             hdId.Value = "0";
             ut.SetValueForComboBox(cboThuocCauHoi, clsThuocCauHoi.DOC_LAP);
             txtTen.Text = "";

@@ -85,6 +85,8 @@ public partial class SortingCTiet : BasePage
         }
         catch
         {
+            // A question that was found but failed to load is not turned into a new one.
+            if (clsUtils.IntValue(hdId.Value) != 0) throw;
             hdId.Value = "0";
             ut.SetValueForComboBox(cboThuocCauHoi, clsThuocCauHoi.DOC_LAP);
             txtTen.Text = "";
@@ -93,6 +95,7 @@ public partial class SortingCTiet : BasePage
 
             hdIdTraLoi.Value = "0";
             txtDiem.Text = "0";            
+            htmlSorting1.Html = htmlSorting2.Html = htmlSorting3.Html = htmlSorting4.Html = htmlSorting5.Html = htmlSorting6.Html = "";
             ut.SetValueForComboBox(cboLoaiCauHoi,ut.getInt(Request.QueryString["IdLoaiCauHoi"]));
 
         }
@@ -218,11 +221,11 @@ public partial class SortingCTiet : BasePage
 
         // The file type is decided by the last four characters of the name. For example,
         // "song.mp3" gives ".mp3". Other extensions are ignored.
-        if (audiofiles.IndexOf(sFileName.Substring(sFileName.Length - 4).ToLower()) >= 0)
+        if (sFileName.Length >= 4 && audiofiles.IndexOf(sFileName.Substring(sFileName.Length - 4).ToLower()) >= 0)
         {
             TypeFile = 1;
         }
-        else if (videofiles.IndexOf(sFileName.Substring(sFileName.Length - 4).ToLower()) >= 0)
+        else if (sFileName.Length >= 4 && videofiles.IndexOf(sFileName.Substring(sFileName.Length - 4).ToLower()) >= 0)
         {
             TypeFile = 2;
         }

@@ -522,6 +522,10 @@ public class WrittingCTiet : BasePage, System.Web.SessionState.IRequiresSessionS
             }
         }
         catch {
+            // A question that was found but failed to load is not turned into a new one.
+            if (DRAVATRO.Library.Common.clsUtils.IntValue(this.hdId.Value) != 0) {
+                throw;
+            }
             this.KhoiTao();
         }
     }
@@ -606,11 +610,14 @@ public class WrittingCTiet : BasePage, System.Web.SessionState.IRequiresSessionS
         string videoExtensions = ".avi;.mov;.wmv";
         string mediaTag = "File";
         string fileName = this.ut.File_GetFileName(postedFile.FileName);
-        if (audioExtensions.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0) {
+        if (fileName.Length >= 4 && audioExtensions.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0) {
             mediaTag = "Audio";
         }
-        else if (videoExtensions.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0) {
+        else if (fileName.Length >= 4 && videoExtensions.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0) {
             mediaTag = "Video";
+        }
+        else {
+            return;
         }
         string mediaFolder = this.Server.MapPath(DRAVATRO.Library.Common.Utils.DirFileMedia) + "/";
         if (!System.IO.File.Exists(mediaFolder + fileName)) {

@@ -75,10 +75,10 @@ public class ImportCauHoiTest
     }
 
     [Fact]
-    public void UploadSavesTheWordFileAndReturnsToThePage()
+    public void UploadReadsTheWordFileRemovesItAndReturnsToThePage()
     {
         Browser page = Page().Upload("UploadFile", "questions.docx", new byte[] { 80, 75, 5, 6 }).Click("btnUploadFile");
         Assert.Contains("lstChuaPhanLoai", page.Html);
-        Assert.Single(Directory.GetFiles(Path.Combine(Site.Dir, "Upload/Tmp"), "A*_questions.docx"));
+        Assert.Empty(Directory.GetFiles(Path.Combine(Site.Dir, "Upload/Tmp"), "A*_questions.docx"));
     }
 }

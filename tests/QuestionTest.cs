@@ -157,13 +157,14 @@ public class QuestionTest
         Assert.Equal("Q[Audio]~/Upload/Media/song.mp3[/Audio]", editor.Field("htmlNoiDungCauHoi"));
         Assert.Equal(sound, File.ReadAllBytes(Path.Combine(Site.Dir, "Upload/Media/song.mp3")));
 
-        foreach (string button in new[] { "btnAddFill_In_Blank", "btnAddMatching", "btnShortAnswer", "btnSorting" })
+        foreach (string button in new[] { "btnAddFill_In_Blank", "btnAddMatching", "btnShortAnswer", "btnSorting", "btnWritting" })
         {
             editor = List(ma).Click(button).Upload("UploadFile", "clip.avi", sound).Click("btnInsertMedia");
             Assert.Equal("[Video]~/Upload/Media/clip.avi[/Video]", editor.Field("htmlNoiDungCauHoi"));
         }
         editor = List(ma).Click("btnWritting").Upload("UploadFile", "notes.txt", sound).Click("btnInsertMedia");
-        Assert.Equal("[File]~/Upload/Media/notes.txt[/File]", editor.Field("htmlNoiDungCauHoi"));
+        Assert.Equal("", editor.Field("htmlNoiDungCauHoi"));
+        Assert.False(File.Exists(Path.Combine(Site.Dir, "Upload/Media/notes.txt")));
     }
 
     [Fact]
