@@ -608,7 +608,7 @@ public class WrittingCTiet : BasePage, System.Web.SessionState.IRequiresSessionS
         }
         string audioExtensions = ".mp3;.wav;.wma";
         string videoExtensions = ".avi;.mov;.wmv";
-        string mediaTag = "File";
+        string mediaTag;
         string fileName = this.ut.File_GetFileName(postedFile.FileName);
         if (fileName.Length >= 4 && audioExtensions.IndexOf(fileName.Substring(fileName.Length - 4).ToLower()) >= 0) {
             mediaTag = "Audio";
