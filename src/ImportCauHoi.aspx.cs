@@ -131,7 +131,7 @@ public class ImportCauHoi : BasePage
             //3. Thêm câu hỏi vào bảng tblCauHoi
             CauHoiBean CauHoi = new CauHoiBean();
             CauHoi.IdLoaiCauHoi = IDLoaiCauHoi;
-            CauHoi.IdCauHoiCha = 0;
+            CauHoi.IdCauHoiCha = clsThuocCauHoi.DOC_LAP;
             CauHoi.Ten = dr["Ten"].ToString();
             CauHoi.NoiDungCauHoi = CauHoi.Ten;
             CauHoi.IdCachHoi = clsCachHoi.MULTI_CHOICE;
@@ -179,7 +179,7 @@ public class ImportCauHoi : BasePage
                 {
                     traLoi.Diem = ut.getInt(dra["Diem"]) > 0 ? CauHoi.Diem : 0;
                 }
-                string IdTraLoi = TraLoiModel.Instance.InsertTraLoi(traLoi).ToString();   
+                TraLoiModel.Instance.InsertTraLoi(traLoi);
             }
         }
 
@@ -282,8 +282,8 @@ public class ImportCauHoi : BasePage
         //Tách chuỗi ra từng LOAI và câu hỏi
         string TL_LOAI = "[Loai:";
         string TL_CAUHOI = "[Q]";
-        string TL_BACHAM = "0.";
-        string TL_BET = "1.";
+        string TL_SAI = "0.";
+        string TL_DUNG = "1.";
 
         int posStart = Content.IndexOf(TL_LOAI);
         if (posStart < 0)
@@ -312,11 +312,11 @@ public class ImportCauHoi : BasePage
             for (int k = 1; k < str.Length; k++)
             {
                 string Cauhoi = str[k].Trim(ch);
-                int pBS = Cauhoi.IndexOf(TL_BACHAM);
-                int pB = Cauhoi.IndexOf(TL_BET);
-                int p = min(pBS, pB);
+                int pSai = Cauhoi.IndexOf(TL_SAI);
+                int pDung = Cauhoi.IndexOf(TL_DUNG);
+                int p = min(pSai, pDung);
                 if (p == -1)
-                    p = max(pBS, pB);
+                    p = max(pSai, pDung);
 
                 if (p > -1)
                 {
@@ -340,11 +340,11 @@ public class ImportCauHoi : BasePage
                 //Tìm các trả lời
                 while (p > -1)
                 {
-                    pBS = Cauhoi.IndexOf(TL_BACHAM, 1);
-                    pB = Cauhoi.IndexOf(TL_BET, 1);
-                    p = min(pBS, pB);
+                    pSai = Cauhoi.IndexOf(TL_SAI, 1);
+                    pDung = Cauhoi.IndexOf(TL_DUNG, 1);
+                    p = min(pSai, pDung);
                     if (p == -1)
-                        p = max(pBS, pB);
+                        p = max(pSai, pDung);
                     if (p > -1)
                     {
                         NoiDungTraLoi = Cauhoi.Substring(0, p);
@@ -354,14 +354,14 @@ public class ImportCauHoi : BasePage
                     {
                         NoiDungTraLoi = Cauhoi;
                     }
-                    bool isTrue = NoiDungTraLoi.Substring(0, TL_BET.Length) == TL_BET;
+                    bool isTrue = NoiDungTraLoi.Substring(0, TL_DUNG.Length) == TL_DUNG;
                     if (isTrue)
                     {
                         Dem++;
-                        NoiDungTraLoi=NoiDungTraLoi.Substring(TL_BET.Length);
+                        NoiDungTraLoi=NoiDungTraLoi.Substring(TL_DUNG.Length);
                     }
                     else
-                        NoiDungTraLoi = NoiDungTraLoi.Substring(TL_BACHAM.Length);
+                        NoiDungTraLoi = NoiDungTraLoi.Substring(TL_SAI.Length);
 
                     NoiDungTraLoi = NoiDungTraLoi.Trim(ch);
 
