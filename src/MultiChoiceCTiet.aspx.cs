@@ -278,7 +278,7 @@ public partial class MultiChoiceCTiet : BasePage
         int diem = ut.getInt(txtDiem.Text);
         // Stays true until the first checked option takes the remainder score; every later checked
         // option gets 1.
-        bool pheuDiem = true;
+        bool isFirst = true;
         // One bean is reused for all six options. Id is reset to 0 before each option so that an
         // option with no stored id is inserted, not written over the previous option's row.
         TraLoiBean tl = new TraLoiBean();
@@ -297,13 +297,13 @@ public partial class MultiChoiceCTiet : BasePage
             {
                 if (chkPA1.Checked)
                 {
-                    if (pheuDiem)
+                    if (isFirst)
                     {
                         // In multi-answer mode the first checked option, in order 1 to 6, absorbs
                         // the remainder so that the correct options sum to the question's points.
                         // Example: 5 points with 3 checked gives 5+1-3 = 3, then 1 and 1, total 5.
                         tl.Diem = diem + 1 - soCauDung;
-                        pheuDiem = false;
+                        isFirst = false;
                     }
                     else tl.Diem = 1; 
                 }
@@ -339,10 +339,10 @@ public partial class MultiChoiceCTiet : BasePage
             {
                 if (chkPA2.Checked)
                 {
-                    if (pheuDiem)
+                    if (isFirst)
                     {
                         tl.Diem = diem + 1 - soCauDung;
-                        pheuDiem = false;
+                        isFirst = false;
                     }
                     else tl.Diem = 1; 
                 }
@@ -376,10 +376,10 @@ public partial class MultiChoiceCTiet : BasePage
             {
                 if (chkPA3.Checked)
                 {
-                    if (pheuDiem)
+                    if (isFirst)
                     {
                         tl.Diem = diem + 1 - soCauDung;
-                        pheuDiem = false;
+                        isFirst = false;
                     }
                     else tl.Diem = 1; 
                 }
@@ -413,10 +413,10 @@ public partial class MultiChoiceCTiet : BasePage
             {
                 if (chkPA4.Checked)
                 {
-                    if (pheuDiem)
+                    if (isFirst)
                     {
                         tl.Diem = diem + 1 - soCauDung;
-                        pheuDiem = false;
+                        isFirst = false;
                     }
                     else tl.Diem = 1; 
                 }
@@ -449,10 +449,10 @@ public partial class MultiChoiceCTiet : BasePage
             {
                 if (chkPA5.Checked)
                 {
-                    if (pheuDiem)
+                    if (isFirst)
                     {
                         tl.Diem = diem + 1 - soCauDung;
-                        pheuDiem = false;
+                        isFirst = false;
                     }
                     else tl.Diem = 1; 
                 }
@@ -485,10 +485,10 @@ public partial class MultiChoiceCTiet : BasePage
             {
                 if (chkPA6.Checked)
                 {
-                    if (pheuDiem)
+                    if (isFirst)
                     {
                         tl.Diem = diem + 1 - soCauDung;
-                        pheuDiem = false;
+                        isFirst = false;
                     }
                     else tl.Diem = 1; 
                 }
@@ -587,11 +587,11 @@ public partial class MultiChoiceCTiet : BasePage
             if (!File.Exists(_target + filename))
                 UploadFile.PostedFile.SaveAs(_target + filename);
 
-            string _fileName = Utils.DirFileMedia + "/" + filename;
+            string urlFile = Utils.DirFileMedia + "/" + filename;
 
             // The tag is appended to the question HTML as [Audio]path[/Audio] or
             // [Video]path[/Video], with the path HTML-encoded.
-            string media = string.Format("[{1}]{0}[/{1}]", HttpUtility.HtmlEncode(_fileName), type == 1 ? "Audio" : "Video");
+            string media = string.Format("[{1}]{0}[/{1}]", HttpUtility.HtmlEncode(urlFile), type == 1 ? "Audio" : "Video");
             htmlNoiDungCauHoi.Html += media;
         }
 
