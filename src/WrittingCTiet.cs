@@ -446,9 +446,9 @@ public class WrittingCTiet : BasePage, System.Web.SessionState.IRequiresSessionS
     private string DirFileUpload = System.Configuration.ConfigurationSettings.AppSettings["DirFileUpload"].ToString();
     
     protected override void PageLoad(object sender, System.EventArgs e) {
-        if ((this.IsPostBack == false)) {
+        if (!this.IsPostBack) {
             this.LoadData();
-            if ((ut.getInt(this.Request.QueryString["View"]) == 1)) {
+            if (ut.getInt(this.Request.QueryString["View"]) == 1) {
                 this.btnCapNhat.Visible = false;
             }
         }
