@@ -65,7 +65,7 @@ public partial class Fill_In_BlankCTiet : BasePage
                 TraLoiBean traLoi = TraLoiModel.Instance.LoadTraLoi(ut.getInt(dt.Rows[0][0]));
                 hdIdTraLoi.Value = traLoi.Id.ToString();
                 txtDiem.Text = traLoi.Diem.ToString();
-                hdResponse.Value = ut.fView(traLoi.NoiDungTraLoi.ToString());
+                hdResponse.Value = ut.fView(traLoi.NoiDungTraLoi);
             }
         }
         catch

@@ -54,7 +54,7 @@ public partial class LoaiCauHoi : BasePage
             Response.Cookies.Add(cookie);
         }
         cookie.Expires = DateTime.Now.AddDays(1);
-        cookie["hdMaLoaiCauHoi"] = hdMaLoaiCauHoi.Value.ToString();        
+        cookie["hdMaLoaiCauHoi"] = hdMaLoaiCauHoi.Value;        
         Response.Cookies.Set(cookie);
     }
     private void sLoadCookies()

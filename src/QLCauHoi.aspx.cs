@@ -89,7 +89,7 @@ public partial class QLCauHoi : BasePage
     }
     void sLocDuLieu()
     {
-        String sql = "IDCauHoiCha=-1";
+        String sql = string.Format("IDCauHoiCha={0}", DRAVATRO.Library.Common.clsThuocCauHoi.BAI_DOC);
 
         if (chkTracNghiem.Checked)
         {
